@@ -158,8 +158,10 @@ namespace bo
 
             try
             {
-                stream = webrequest.GetRequestStream();
-                stream.Write(PostDataBinary, 0, PostDataBinary.Length);
+                using (stream = webrequest.GetRequestStream())
+                {
+                    stream.Write(PostDataBinary, 0, PostDataBinary.Length);
+                }
 
                 using (var response = webrequest.GetResponse())
                 using (stream = response.GetResponseStream())
