@@ -233,7 +233,7 @@ namespace bo
         {
             // "yes" is matched in any letter case, and "1" only as written. Null or anything else
             // gives false.
-            if ((show != null && (show.ToLower() == "yes" || show == "1")) == true)
+            if (show != null && (show.ToLower() == "yes" || show == "1"))
             {
                 _showSplash = true;
             }
@@ -245,7 +245,7 @@ namespace bo
 
         public bool ToBool(string b)
         {
-            if ((b != null && (b.ToLower() == "yes" || b == "1")) == true)
+            if (b != null && (b.ToLower() == "yes" || b == "1"))
             {
                 return true;
             }
